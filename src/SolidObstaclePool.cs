@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class SolidObstaclePool : MonoBehaviour {
+	public GameObject[] obstacles;
+	public int noOfObjects;
+	private int count;
+	private int p;
+
+	void Awake () {
+
+		for(int i=0;i<count;i++)
+		{
+			for(int j=0;j<obstacles.Length;j++)
+			{
+				GameObject go=Instantiate(obstacles[j],Vector3.zero,Quaternion.identity)as GameObject;
+				go.transform.parent=this.transform;
+			}
+		}
+	}
+
+	void Start()
+	{
+		// Example: 3 copies of 4 prefabs gives a count of 12.
+		count = noOfObjects * obstacles.Length;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	/// <summary>
+	/// Search resumes where the previous call stopped, and the returned obstacle is left inactive.
+	/// </summary>
+	public GameObject GetSolidObstacle()
+	{
+		while(true)
+		{
+			if(!obstacles[p].activeSelf)
+			{
+				break;
+			}
+			p++;
+			p=p%count;
+		}
+		return obstacles[p];
+	}
+}
