@@ -310,6 +310,14 @@ public class UIManager : MonoBehaviour {
 			playerDummy = GameObject.Find ("player_dummy").GetComponent<PlayerDummy>();
 		}
 		audioListener.enabled = false;
+
+		if (!Facebook.Unity.FB.IsInitialized) {
+			Facebook.Unity.FB.Init (InitCallback, OnHideUnity);
+		} else {
+			Facebook.Unity.FB.ActivateApp ();
+		}
+		GooglePlayGames.PlayGamesPlatform.Activate ();
+		Social.localUser.Authenticate ((bool success) => {});
 	}
 
 
@@ -689,6 +697,10 @@ public class UIManager : MonoBehaviour {
 
 	void SetEnvironment(int e){
 		Debug.Log("method: "+e);
+		skyBox = Camera.main.GetComponent<Skybox> ();
+		skyBox.material = skyBoxes [e];
+		RenderSettings.ambientLight = ambientColors [e];
+		RenderSettings.fogColor = fogColors [e];
 	}
 	
 	IEnumerator FadeIn(UI2DSprite spt){
@@ -715,17 +727,21 @@ public class UIManager : MonoBehaviour {
 
 	#region Facebook Functions
 	public void OnGUI () {
-		if (_fbLogin) {
+		if (FbScript.fbLogin) {
 			Facebook.Unity.FB.LogInWithReadPermissions (new System.Collections.Generic.List<string>(){"public_profile", "email", "user_friends"}, AuthCallBack);
-			_fbLogin = false;
+			FbScript.fbLogin = false;
 		}
-		if (_fbInvite) {
+		if (FbScript.fbInvite) {
 			Facebook.Unity.FB.Mobile.AppInvite (new System.Uri ("https://fb.me/YOUR_APP_LINK_ID"), new System.Uri("http://www.gamestudio.example/images/Spacejam_512.png"),AppInviteCallback);
-			_fbInvite = false;
+			FbScript.fbInvite = false;
 		}
-		if (_fbShare) {
+		if (FbScript.fbShare) {
 			Facebook.Unity.FB.ShareLink (new System.Uri ("https://play.google.com/store/apps/details?id=com.example.spacejam3dorbit"), "Space Jam : 3D Orbit", "Just Tap and smash on it",new System.Uri("http://www.gamestudio.example/images/Spacejam_1200x630.jpg"), AppShareCallback);
-			_fbShare = false;
+			FbScript.fbShare = false;
+		}
+		if (FbScript.fbLike) {
+			Application.OpenURL ("https://www.facebook.com/YOUR_FACEBOOK_PAGE_ID");
+			FbScript.fbLike = false;
 		}
 	}
 	
