@@ -109,6 +109,7 @@ public class PlayerController : MonoBehaviour
         uIManager.GameOver();
         Camera.main.GetComponent<CameraController>().GameOver();
         playerDummy.GameOver();
+        StartCoroutine("GameOverIE");
     }
     public bool IsGameOver(){
         return _gameOver;

@@ -8,7 +8,7 @@ public class SolidObstaclePool : MonoBehaviour {
 
 	void Awake () {
 
-		for(int i=0;i<count;i++)
+		for(int i=0;i<noOfObjects;i++)
 		{
 			for(int j=0;j<obstacles.Length;j++)
 			{
@@ -36,13 +36,13 @@ public class SolidObstaclePool : MonoBehaviour {
 	{
 		while(true)
 		{
-			if(!obstacles[p].activeSelf)
+			if(!transform.GetChild(p).gameObject.activeSelf)
 			{
 				break;
 			}
 			p++;
 			p=p%count;
 		}
-		return obstacles[p];
+		return transform.GetChild(p).gameObject;
 	}
 }
