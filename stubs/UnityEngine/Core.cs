@@ -68,7 +68,7 @@ namespace UnityEngine
 			if (value)
 				Engine.Activate(this);
 			else
-				Engine.Deactivate(this);
+				Engine.Deactivate();
 		}
 
 		public T AddComponent<T>() where T : Component, new()
@@ -174,8 +174,8 @@ namespace UnityEngine
 			{
 				bool was = _enabled;
 				_enabled = value;
-				if (value && !was && this is MonoBehaviour script && gameObject.inScene && gameObject.activeInHierarchy)
-					Engine.Call(script, "OnEnable");
+				if (value && !was && this is MonoBehaviour script && gameObject.inScene)
+					Engine.Wake(script);
 			}
 		}
 	}

@@ -93,13 +93,15 @@ namespace UnityEngine
 						Wake(script);
 		}
 
-		static List<MonoBehaviour> Scripts() =>
-			objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+		static List<MonoBehaviour> Scripts() => Object.FindObjectsOfType<MonoBehaviour>().ToList();
 
 		static bool Live(Behaviour b) => b.enabled && b.gameObject.inScene && b.gameObject.activeInHierarchy;
 
-		static void Wake(MonoBehaviour script)
+		/// <summary>Awake once, then OnEnable while the script is enabled on an active object; nothing while a level is built.</summary>
+		internal static void Wake(MonoBehaviour script)
 		{
+			if (building)
+				return;
 			if (!script.awoken)
 			{
 				script.awoken = true;
@@ -136,15 +138,13 @@ namespace UnityEngine
 
 		internal static void Activate(GameObject o)
 		{
-			if (building)
-				return;
 			foreach (GameObject each in o.Subtree().ToList())
 				if (each.activeInHierarchy)
 					foreach (MonoBehaviour script in each.components.OfType<MonoBehaviour>().ToList())
 						Wake(script);
 		}
 
-		internal static void Deactivate(GameObject o)
+		internal static void Deactivate()
 		{
 			StopCoroutines(c => !c.owner.gameObject.activeInHierarchy);
 		}
@@ -224,8 +224,7 @@ namespace UnityEngine
 		/// </summary>
 		static void CheckTriggers()
 		{
-			List<BoxCollider> colliders = objects.Where(o => o.activeInHierarchy)
-				.SelectMany(o => o.components.OfType<BoxCollider>()).Where(c => c.enabled).ToList();
+			List<BoxCollider> colliders = Object.FindObjectsOfType<BoxCollider>().Where(c => c.enabled).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			var boxes = colliders.Select(c => (c.transform.position, c.size)).ToList();
 			for (int i = 0; i < colliders.Count; i++)
