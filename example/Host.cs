@@ -83,7 +83,10 @@ public static class Host
 			screen.Append("disabled: " + button.name + "\n");
 		GameObject player = GameObject.Find("player");
 		if (player != null)
-			screen.Append("player: angle " + Angle(player.transform) + ", skin " + player.transform.GetChild(3).GetComponent<Renderer>().materials[1].name + "\n");
+		{
+			TrailRenderer trail = player.transform.GetChild(3).GetComponent<TrailRenderer>();
+			screen.Append("player: angle " + Angle(player.transform) + ", skin " + trail.materials[1].name + ", trails " + (trail.enabled ? "on" : "off") + "\n");
+		}
 		Skybox sky = Camera.main?.GetComponent<Skybox>();
 		if (sky?.material != null)
 			screen.Append("sky: " + sky.material.name + "\n");
