@@ -134,7 +134,7 @@ namespace UnityEngine
 		public const float width = 720, height = 1280;
 
 		/// <summary>The active camera tagged MainCamera.</summary>
-		public static Camera main => Engine.objects.Where(o => o.tag == "MainCamera" && o.activeInHierarchy).Select(o => o.GetComponent<Camera>()).FirstOrDefault();
+		public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
 
 		/// <summary>The screen's centre is x = 0 at the camera; a hundred pixels are one unit.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 position) =>
