@@ -57,8 +57,10 @@ public class ObstaclePool : MonoBehaviour
     IEnumerator NewObstacle(){
 		Debug.Log ("Phase: " + phase);
 		yield return new WaitForSeconds(newObstacleInterwal);
+		bool bunch = false;
     	
 		if(Random.Range(0,8) != 5 && !playerController.IsGameOver()){
+			bunch = phase >= 11 && phase <= 22;	// a bunch starts NewObstacle again when it ends
 			if(phase == 11){
 				bunchCount = 0;
 				StartCoroutine(ObstacleBunch_1(8));
@@ -180,7 +182,9 @@ public class ObstaclePool : MonoBehaviour
 		}
 		
 		if(!playerController.IsGameOver()){
-			StartCoroutine("NewObstacle");
+			if(!bunch){
+				StartCoroutine("NewObstacle");
+			}
 			if(phase > 3){
 				StartCoroutine("NewStoneIE");
 			}

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -38,14 +39,38 @@ public class GameTests : Play
 		PlayerController player = Find<PlayerController>("player");
 		Assert.True(Until(() =>
 		{
-			Parent_Obstacle next = UnityEngine.Object.FindObjectsOfType<Parent_Obstacle>()
-				.Where(g => g.tag == "Untagged" && g.transform.position.z > -5.5f
-					&& Enumerable.Range(0, 2).All(i => !g.transform.GetChild(i).GetChild(3).gameObject.activeSelf))
-				.OrderBy(g => g.transform.position.z).FirstOrDefault();
+			Parent_Obstacle next = Unbroken();
 			if (next != null)
 				TurnTo(Angle(next.transform), Angle(next.transform) + 180);
 			return Host.Show().Contains("label: Phase 2");
 		}, 20));
+		Assert.False(player.IsGameOver());
+	}
+
+	/// <summary>The nearest breakable group of two segments ahead of the ball that is not broken yet.</summary>
+	static Parent_Obstacle Unbroken() => UnityEngine.Object.FindObjectsOfType<Parent_Obstacle>()
+		.Where(g => g.tag == "Untagged" && g.transform.position.z > -5.5f
+			&& Enumerable.Range(0, 2).All(i => !g.transform.GetChild(i).GetChild(3).gameObject.activeSelf))
+		.OrderBy(g => g.transform.position.z).FirstOrDefault();
+
+	[Fact]
+	public void BunchPhasesHandTheWaveBackWithoutEmptyingThePool()
+	{
+		PlayerController player = Game();
+		ObstaclePool pool = Find<ObstaclePool>("ObstaclePool");
+		pool.StopCoroutine("Phase_1");
+		pool.StartCoroutine("Phase_11");
+		// One frame a step, smashing each group as it comes; a fault shows as breakables piling up.
+		float steered = 0;
+		for (int frame = 0; frame < 600; frame++)
+		{
+			Assert.InRange(Enumerable.Range(0, 20).Count(i => pool.transform.GetChild(i).gameObject.activeSelf), 0, 14);
+			Parent_Obstacle next = Unbroken();
+			double turn = next == null ? 0 : Math.Round(new[] { 0f, 180f }
+				.Select(a => ((Angle(next.transform) + a - steered) % 360 + 540) % 360 - 180).OrderBy(Math.Abs).First() / 30);
+			steered += 30 * Math.Sign(turn);
+			Run(turn > 0 ? "left" : turn < 0 ? "right" : "wait 0.034");
+		}
 		Assert.False(player.IsGameOver());
 	}
 
