@@ -92,7 +92,7 @@ public static class Host
 			screen.Append("sky: " + sky.material.name + "\n");
 		foreach (Transform obstacle in UnityEngine.Object.FindObjectsOfType<Parent_Obstacle>().Select(o => o.transform)
 			.Concat(UnityEngine.Object.FindObjectsOfType<ObstacleScript>().Select(o => o.transform)))
-			screen.Append("obstacle: z " + obstacle.position.z.ToString("0.0", CultureInfo.InvariantCulture) + ", angle " + Angle(obstacle) + "\n");
+			screen.Append((obstacle.tag == "obstacle_stone" ? "stone" : "obstacle") + ": z " + obstacle.position.z.ToString("0.0", CultureInfo.InvariantCulture) + ", angle " + Angle(obstacle) + "\n");
 		return screen.ToString();
 	}
 }

@@ -74,7 +74,7 @@ public static class Scenes
 		if (game)
 		{
 			ball.tag = "Player";
-			Trigger(ball, Vector3.one);
+			Trigger(ball, new Vector3(0.8f, 0.8f, 0.8f));
 		}
 		Make("body", player.transform);
 		Make("ring", player.transform);
@@ -181,7 +181,7 @@ public static class Scenes
 		{
 			GameObject segment = Make("segment", group.transform, new Vector3(0, s == 1 ? 2.5f : -2.5f, 0));
 			Painted<Renderer>(segment, "segment");
-			Trigger(segment, new Vector3(1.2f, 1.2f, 0.4f));
+			Trigger(segment, new Vector3(0.9f, 0.9f, 0.4f));
 			segment.AddComponent<Opacity>().enabled = false;
 			Painted<Renderer>(Make("face", segment.transform), "face");
 			Painted<Renderer>(Make("edge", segment.transform), "edge");
@@ -210,7 +210,7 @@ public static class Scenes
 	{
 		GameObject obstacle = Make(stone ? "solid_stone" : "solid_obstacle", null, default, false);
 		obstacle.tag = stone ? "obstacle_stone" : "obstacle_obj";
-		Trigger(obstacle, new Vector3(1.2f, 1.2f, 0.4f));
+		Trigger(obstacle, new Vector3(0.9f, 0.9f, 0.4f));
 		obstacle.AddComponent<ObstacleScript>();
 		if (stone)
 			obstacle.AddComponent<Rigidbody>();

@@ -117,10 +117,23 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void StonesComeAfterALightningAndEndTheGameWhenMet()
+	public void StonesComeAfterALightningPassOneSlotBesideAndEndTheGameWhenMet()
 	{
 		PlayerController player = Game();
-		Parent_Obstacle stone = Stone();
+		// The wave's first group keeps the stone routine to stones; then the wave stops.
+		Assert.True(Until(() => NextGroup() != null, 3));
+		Find<ObstaclePool>("ObstaclePool").StopCoroutine("NewObstacle");
+		Parent_Obstacle group = NextGroup(), stone = Stone();
+		Assert.Contains("stone: z ", Host.Show());
+		float slot = (float)Math.Round(Angle(stone.transform)), beside = slot % 90 == 60 ? -30 : 30;
+		TurnTo(slot, slot + 180);
+		Assert.True(Until(() => Enumerable.Range(0, 2).Any(i => group.transform.GetChild(i).GetChild(3).gameObject.activeSelf), 8));
+		// One slot beside the stones, on the two sides of a diagonal where there is one (30 and 60), they pass.
+		TurnTo(slot + beside, slot + 180 + beside);
+		Assert.True(Until(() => NextGroup("obstacle_stone") == null, 8));
+		Assert.False(player.IsGameOver());
+
+		stone = Stone();
 		Assert.InRange(stone.transform.position.z, 29, 30);
 		TurnTo(Angle(stone.transform), Angle(stone.transform) + 180);
 		Assert.True(Until(player.IsGameOver, 8));
