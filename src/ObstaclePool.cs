@@ -177,8 +177,10 @@ public class ObstaclePool : MonoBehaviour
 				break;
 			}
 
-			transform.GetChild(randomNo).transform.position = new Vector3(0,0,30);
-			transform.GetChild(randomNo).transform.localEulerAngles = new Vector3(0,0,randomAngle);
+			if(!bunch){
+				transform.GetChild(randomNo).transform.position = new Vector3(0,0,30);
+				transform.GetChild(randomNo).transform.localEulerAngles = new Vector3(0,0,randomAngle);
+			}
 		}
 		
 		if(!playerController.IsGameOver()){
@@ -193,7 +195,7 @@ public class ObstaclePool : MonoBehaviour
 	
 	public int GetNewObstacle(){
 		while(true){
-			if(!transform.GetChild(randomNo).gameObject.activeInHierarchy){
+			if(randomNo < obstacleCount && !transform.GetChild(randomNo).gameObject.activeInHierarchy){
 				break;
 			}else{
 				randomNo = Random.Range(0, obstacleCount);
@@ -204,7 +206,7 @@ public class ObstaclePool : MonoBehaviour
 
 	public int GetNewStone(){
 		while(true){
-			if(!transform.GetChild(randomNo).gameObject.activeInHierarchy){
+			if(randomNo >= 20 && !transform.GetChild(randomNo).gameObject.activeInHierarchy){
 				break;
 			}else{
 				randomNo = Random.Range(20, 35);

@@ -27,7 +27,7 @@ public class ObstaclePool_3 : MonoBehaviour
 	{
 		while (true)
 		{
-			if ( ! transform.GetChild(randomNo).gameObject.activeInHierarchy )
+			if ( randomNo < obstacleCount && ! transform.GetChild(randomNo).gameObject.activeInHierarchy )
 			{
 				break;
 			}
@@ -44,7 +44,7 @@ public class ObstaclePool_3 : MonoBehaviour
 	{
 		while (true)
 		{
-			if (!transform.GetChild(randomNo).gameObject.activeInHierarchy)
+			if (randomNo >= 15 && !transform.GetChild(randomNo).gameObject.activeInHierarchy)
 			{
 				break;
 			}

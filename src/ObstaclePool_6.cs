@@ -35,7 +35,7 @@ public class ObstaclePool_6 : MonoBehaviour {
 	{
 		while(true)
 		{
-			if(!transform.GetChild(randomNo).gameObject.activeInHierarchy)
+			if(randomNo < obstacleCount && !transform.GetChild(randomNo).gameObject.activeInHierarchy)
 				break;
 
 			randomNo = Random.Range (0, obstacleCount);
@@ -47,7 +47,7 @@ public class ObstaclePool_6 : MonoBehaviour {
 	{
 		while(true)
 		{
-			if(!transform.GetChild(randomNo).gameObject.activeInHierarchy)
+			if(randomNo >= 15 && !transform.GetChild(randomNo).gameObject.activeInHierarchy)
 				break;
 
 			randomNo = Random.Range (15, 30);

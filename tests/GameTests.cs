@@ -60,11 +60,19 @@ public class GameTests : Play
 		ObstaclePool pool = Find<ObstaclePool>("ObstaclePool");
 		pool.StopCoroutine("Phase_1");
 		pool.StartCoroutine("Phase_11");
-		// One frame a step, smashing each group as it comes; a fault shows as breakables piling up.
+		// One frame a step, smashing each group as it comes; a fault shows as breakables piling up,
+		// or as a group in flight put back at the start.
 		float steered = 0;
+		float[] was = new float[35];
 		for (int frame = 0; frame < 600; frame++)
 		{
 			Assert.InRange(Enumerable.Range(0, 20).Count(i => pool.transform.GetChild(i).gameObject.activeSelf), 0, 14);
+			for (int i = 0; i < 35; i++)
+			{
+				Transform group = pool.transform.GetChild(i);
+				Assert.True(!group.gameObject.activeSelf || was[i] == 0 || group.position.z <= was[i], "group " + i + " went back");
+				was[i] = group.gameObject.activeSelf ? group.position.z : 0;
+			}
 			Parent_Obstacle next = Unbroken();
 			double turn = next == null ? 0 : Math.Round(new[] { 0f, 180f }
 				.Select(a => ((Angle(next.transform) + a - steered) % 360 + 540) % 360 - 180).OrderBy(Math.Abs).First() / 30);
@@ -98,6 +106,7 @@ public class GameTests : Play
 			Assert.True(Until(() => Enumerable.Range(0, 30).Any(i => bunch.GetChild(i).gameObject.activeSelf), 4), pool);
 			Run("wait 0.1");
 			Transform group = Enumerable.Range(0, 30).Select(bunch.GetChild).First(g => g.gameObject.activeSelf);
+			Assert.Equal("obstacle_stone", group.tag);
 			var slots = Enumerable.Range(0, group.childCount).Select(i => group.GetChild(i).localPosition).ToList();
 			Assert.All(slots, s => Assert.Equal(2.5, System.Math.Sqrt(s.x * s.x + s.y * s.y), 1));
 			Assert.Equal(slots.Count, slots.Select(s => (System.Math.Round(s.x, 1), System.Math.Round(s.y, 1))).Distinct().Count());
@@ -120,14 +129,12 @@ public class GameTests : Play
 	public void StonesComeAfterALightningPassOneSlotBesideAndEndTheGameWhenMet()
 	{
 		PlayerController player = Game();
-		// The wave's first group keeps the stone routine to stones; then the wave stops.
-		Assert.True(Until(() => NextGroup() != null, 3));
+		// With the wave stopped before its first group, the lightning brings a stone and nothing else.
 		Find<ObstaclePool>("ObstaclePool").StopCoroutine("NewObstacle");
-		Parent_Obstacle group = NextGroup(), stone = Stone();
+		Parent_Obstacle stone = Stone();
+		Assert.Null(NextGroup());
 		Assert.Contains("stone: z ", Host.Show());
 		float slot = (float)Math.Round(Angle(stone.transform)), beside = slot % 90 == 60 ? -30 : 30;
-		TurnTo(slot, slot + 180);
-		Assert.True(Until(() => Enumerable.Range(0, 2).Any(i => group.transform.GetChild(i).GetChild(3).gameObject.activeSelf), 8));
 		// One slot beside the stones, on the two sides of a diagonal where there is one (30 and 60), they pass.
 		TurnTo(slot + beside, slot + 180 + beside);
 		Assert.True(Until(() => NextGroup("obstacle_stone") == null, 8));
