@@ -228,6 +228,7 @@ public class Parent_Obstacle : MonoBehaviour {
 		_fadeOver = false;
 		_fadeOnce = true;
 		_brocken = false;
+		_rotate = false;
 
 		// The parent must carry a BaseScript; LevelPageData dereferences it.
 		baseScript = transform.parent.GetComponent<BaseScript>();

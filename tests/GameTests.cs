@@ -92,6 +92,12 @@ public class GameTests : Play
 		float spawned = Angle(group);
 		Run("wait 2");
 		Assert.Equal((spawned + 330 - 27) % 360, (Angle(group) + 330) % 360, 0);
+		// Taken again from the pool, the group keeps the angle it is given.
+		group.gameObject.SetActive(false);
+		group.gameObject.SetActive(true);
+		group.localEulerAngles = new Vector3(0, 0, 90);
+		Run("wait 0.1");
+		Assert.Equal(90, Angle(group), 0);
 	}
 
 	[Fact]
