@@ -30,19 +30,20 @@ public class SolidObstaclePool : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Search resumes where the previous call stopped, and the returned obstacle is left inactive.
+	/// Search resumes where the previous call stopped, and the returned obstacle is left inactive;
+	/// null when every copy is out.
 	/// </summary>
 	public GameObject GetSolidObstacle()
 	{
-		while(true)
+		for(int n=0;n<count;n++)
 		{
 			if(!transform.GetChild(p).gameObject.activeSelf)
 			{
-				break;
+				return transform.GetChild(p).gameObject;
 			}
 			p++;
 			p=p%count;
 		}
-		return transform.GetChild(p).gameObject;
+		return null;
 	}
 }

@@ -95,6 +95,15 @@ public class PartsTests : Play
 		stone.transform.position = new Vector3(0, -2.5f, 4);
 		Assert.True(Until(player.IsGameOver, 3));
 		Assert.False(GameObject.Find("player").transform.GetChild(0).gameObject.activeSelf);
+
+		// With every copy out there is none to hand out.
+		for (int i = 0; i < 6; i++)
+			pool.transform.GetChild(i).gameObject.SetActive(true);
+		GameObject handed = stone;
+		var search = new System.Threading.Thread(() => handed = pool.GetSolidObstacle()) { IsBackground = true };
+		search.Start();
+		Assert.True(search.Join(2000));
+		Assert.Null(handed);
 	}
 
 	[Fact]
