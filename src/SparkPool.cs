@@ -11,6 +11,6 @@ public class SparkPool : MonoBehaviour {
 	{
 		this.transform.GetChild(i).gameObject.SetActive(true);
 		i++;
-		i=i%(this.transform.childCount-1);
+		i=i%this.transform.childCount;
 	}
 }

@@ -344,7 +344,7 @@ public class UIManager : MonoBehaviour {
 		menu.transform.localPosition = Vector3.SmoothDamp (menu.transform.localPosition, otherPos, ref v, 0.1f);
 		if (!_homePage && !Social.Active.localUser.authenticated  ) {
 			leaderboard.GetComponent<UIButton> ().state = UIButtonColor.State.Disabled;
-			_once = false;
+			_once = true;
 		}
 
 		if (! _homePage &&   Social.Active.localUser.authenticated && _once) {
