@@ -135,12 +135,14 @@ public class GameTests : Play
 	public void StonesComeAfterALightningPassOneSlotBesideAndEndTheGameWhenMet()
 	{
 		PlayerController player = Game();
-		// With the wave stopped before its first group, the lightning brings a stone and nothing else.
+		// The wave's first group comes out; then the wave stops and the stone routine runs.
+		Assert.True(Until(() => NextGroup() != null, 3));
 		Find<ObstaclePool>("ObstaclePool").StopCoroutine("NewObstacle");
-		Parent_Obstacle stone = Stone();
-		Assert.Null(NextGroup());
+		Parent_Obstacle group = NextGroup(), stone = Stone();
 		Assert.Contains("stone: z ", Host.Show());
 		float slot = (float)Math.Round(Angle(stone.transform)), beside = slot % 90 == 60 ? -30 : 30;
+		TurnTo(slot, slot + 180);
+		Assert.True(Until(() => Enumerable.Range(0, 2).Any(i => group.transform.GetChild(i).GetChild(3).gameObject.activeSelf), 8));
 		// One slot beside the stones, on the two sides of a diagonal where there is one (30 and 60), they pass.
 		TurnTo(slot + beside, slot + 180 + beside);
 		Assert.True(Until(() => NextGroup("obstacle_stone") == null, 8));
