@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9 to 14: steering, the obstacle waves, smashing, the game's end, the score, the speed-up.</summary>
+/// <summary>Steering, the obstacle waves, smashing, the game's end, the score, the speed-up.</summary>
 public class GameTests : Play
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 8 and 15 to 19: the splash, the home screen and the buttons round the game.</summary>
+/// <summary>The splash, the home screen and the buttons round the game.</summary>
 public class HomeTests : Play
 {
 	[Fact]

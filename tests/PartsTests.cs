@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 20 to 23: the track, the cameras, the spinning parts and the pools for other scripts.</summary>
+/// <summary>The track, the cameras, the spinning parts and the pools for other scripts.</summary>
 public class PartsTests : Play
 {
 	[Fact]
