@@ -36,18 +36,18 @@ public class UIManager : MonoBehaviour {
     int optionTapCount;
     int envCount;
     int savedScrollValue;
-    private Vector3 v = Vector3.zero;
-    private Vector3 otherPos = new Vector3();
+    private Vector3 menuVelocity = Vector3.zero;
+    private Vector3 menuPos = new Vector3();
 	private PlayerDummy playerDummy;
 
-	private Vector3 v1 = Vector3.zero;
-	private Vector3 v2 = Vector3.zero;
-	private Vector3 v3 = Vector3.zero;
-	private Vector3 v4 = Vector3.zero;
-	private Vector3 v5 = Vector3.zero;
-	private Vector3 v6 = Vector3.zero;
-	private Vector3 v7 = Vector3.zero;
-	private Vector3 v8 = Vector3.zero;
+	private Vector3 optionMenuVelocity_1 = Vector3.zero;
+	private Vector3 optionMenuVelocity_2 = Vector3.zero;
+	private Vector3 optionMenuVelocity_3 = Vector3.zero;
+	private Vector3 optionMenuVelocity_4 = Vector3.zero;
+	private Vector3 optionMenuVelocity_5 = Vector3.zero;
+	private Vector3 optionMenuVelocity_6 = Vector3.zero;
+	private Vector3 optionMenuVelocity_7 = Vector3.zero;
+	private Vector3 fbPanelVelocity = Vector3.zero;
 	private Vector3 v9 = Vector3.zero;
 	private Vector3 fbPanelPos = new Vector3 (0, -600, 0);
 	private string rateItURL;
@@ -243,14 +243,14 @@ public class UIManager : MonoBehaviour {
 	public void ExitTap(){
 		exit_button.SetActive (true);
 		info.SetActive (false);
-		otherPos = new Vector3 (0, -500, 0);
+		menuPos = new Vector3 (0, -500, 0);
 		exit.SetActive (false);
 		_optionTap = false;
 		StartCoroutine ("HideOptionMenu") ;
 	}
 	
 	public void ExitPopupTap(){
-		otherPos = new Vector3 (0, 0, 0);
+		menuPos = new Vector3 (0, 0, 0);
 		exit.SetActive (true);
 	}
 	
@@ -341,7 +341,7 @@ public class UIManager : MonoBehaviour {
 			scoreUIL.text = score + "";
 		}
 
-		menu.transform.localPosition = Vector3.SmoothDamp (menu.transform.localPosition, otherPos, ref v, 0.1f);
+		menu.transform.localPosition = Vector3.SmoothDamp (menu.transform.localPosition, menuPos, ref menuVelocity, 0.1f);
 		if (!_homePage && !Social.Active.localUser.authenticated  ) {
 			leaderboard.GetComponent<UIButton> ().state = UIButtonColor.State.Disabled;
 			_once = true;
@@ -353,11 +353,11 @@ public class UIManager : MonoBehaviour {
 		}
 
 		if (Application.loadedLevel == 1) {
-			optionContainer.transform.GetChild (1).transform.localPosition = Vector3.SmoothDamp (optionContainer.transform.GetChild (1).transform.localPosition, new Vector3 (0, optionMenuPos_1, 0), ref v1, optionMenuTransitionTime);
-			optionContainer.transform.GetChild (2).transform.localPosition = Vector3.SmoothDamp (optionContainer.transform.GetChild (2).transform.localPosition, new Vector3 (0, optionMenuPos_2, 0), ref v2, optionMenuTransitionTime);
-			optionContainer.transform.GetChild (3).transform.localPosition = Vector3.SmoothDamp (optionContainer.transform.GetChild (3).transform.localPosition, new Vector3 (0, optionMenuPos_3, 0), ref v3, optionMenuTransitionTime);
-			optionContainer.transform.GetChild (4).transform.localPosition = Vector3.SmoothDamp (optionContainer.transform.GetChild (4).transform.localPosition, new Vector3 (0, optionMenuPos_4, 0), ref v4, optionMenuTransitionTime);
-			optionContainer.transform.GetChild (5).transform.localPosition = Vector3.SmoothDamp (optionContainer.transform.GetChild (5).transform.localPosition, new Vector3 (0, optionMenuPos_5, 0), ref v5, optionMenuTransitionTime);
+			optionContainer.transform.GetChild (1).transform.localPosition = Vector3.SmoothDamp (optionContainer.transform.GetChild (1).transform.localPosition, new Vector3 (0, optionMenuPos_1, 0), ref optionMenuVelocity_1, optionMenuTransitionTime);
+			optionContainer.transform.GetChild (2).transform.localPosition = Vector3.SmoothDamp (optionContainer.transform.GetChild (2).transform.localPosition, new Vector3 (0, optionMenuPos_2, 0), ref optionMenuVelocity_2, optionMenuTransitionTime);
+			optionContainer.transform.GetChild (3).transform.localPosition = Vector3.SmoothDamp (optionContainer.transform.GetChild (3).transform.localPosition, new Vector3 (0, optionMenuPos_3, 0), ref optionMenuVelocity_3, optionMenuTransitionTime);
+			optionContainer.transform.GetChild (4).transform.localPosition = Vector3.SmoothDamp (optionContainer.transform.GetChild (4).transform.localPosition, new Vector3 (0, optionMenuPos_4, 0), ref optionMenuVelocity_4, optionMenuTransitionTime);
+			optionContainer.transform.GetChild (5).transform.localPosition = Vector3.SmoothDamp (optionContainer.transform.GetChild (5).transform.localPosition, new Vector3 (0, optionMenuPos_5, 0), ref optionMenuVelocity_5, optionMenuTransitionTime);
 
 			if (Facebook.Unity.FB.IsLoggedIn) {
 				fbConnect.SetActive (false);
@@ -367,7 +367,7 @@ public class UIManager : MonoBehaviour {
 				playBtn.transform.localPosition = new Vector3 (-136, -266, 0);
 			}
 		}else{
-		    fbPanel.transform.localPosition = Vector3.SmoothDamp (fbPanel.transform.localPosition, fbPanelPos, ref v8, 0.1f);
+		    fbPanel.transform.localPosition = Vector3.SmoothDamp (fbPanel.transform.localPosition, fbPanelPos, ref fbPanelVelocity, 0.1f);
 		}
 
 		//EnvChange
@@ -453,7 +453,7 @@ public class UIManager : MonoBehaviour {
 		_optionTap = false;
 		StartCoroutine ("HideOptionMenu") ;
 		help_popup.SetActive (true);
-		otherPos = new Vector3 (0, 800, 0);
+		menuPos = new Vector3 (0, 800, 0);
 		exit.SetActive (false);
 
 		for (int g = 0; g < help_popup.transform.childCount; g++) {
@@ -522,7 +522,7 @@ public class UIManager : MonoBehaviour {
 
 		yield return new WaitForSeconds (0.3f);
 
-		otherPos = new Vector3 (0, 0, 0);
+		menuPos = new Vector3 (0, 0, 0);
 
 		help_popup.SetActive (false);
 		menu.SetActive (true);
