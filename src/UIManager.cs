@@ -288,12 +288,10 @@ public class UIManager : MonoBehaviour {
 	public void SelectScene(){
 		select_sprite.transform.parent = UICamera.lastHit.collider.gameObject.transform;
 		select_sprite.transform.localPosition = new Vector3 (180, -50, 0);
-		int e = 0;
 		for (int i = 0; i < select_sprite.transform.parent.parent.childCount; i++) {
 			if (select_sprite.transform.parent.parent.GetChild (i).childCount > 0) {
-				e = i;
-				PlayerPrefs.SetInt ("Environmet",e);
-				SetEnvironment (e);
+				PlayerPrefs.SetInt ("Environmet",i);
+				SetEnvironment (i);
 			}
 		}
 	}
