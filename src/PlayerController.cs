@@ -43,14 +43,11 @@ public class PlayerController : MonoBehaviour
         }
         StartCoroutine("SpeedIE");
         
-        GameObject c1 = transform.GetChild(3).transform.gameObject;
-        GameObject c2 = transform.GetChild(4).transform.gameObject;
-
-        tempMat = c1.GetComponent<Renderer>().materials;
+        tempMat = ch1.GetComponent<Renderer>().materials;
         tempMat[1] = playerMat[PlayerPrefs.GetInt("savedScrollValue")];
 
-        c1.GetComponent<Renderer>().materials = tempMat;
-        c2.GetComponent<Renderer>().materials = tempMat;
+        ch1.GetComponent<Renderer>().materials = tempMat;
+        ch2.GetComponent<Renderer>().materials = tempMat;
     }
 
     // Update is called once per frame
