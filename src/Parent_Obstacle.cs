@@ -388,10 +388,10 @@ public class Parent_Obstacle : MonoBehaviour {
 		}
 	}
 
-	public void RotateObject(float t2,Vector3 a2)
+	public void RotateObject(float waitTime,Vector3 turn)
 	{
-		rotateWaitTime  = t2;
-		ang = a2;
+		rotateWaitTime  = waitTime;
+		ang = turn;
 
 		StartCoroutine("RotateObj");
 	}
