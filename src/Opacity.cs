@@ -71,13 +71,13 @@ public class Opacity : MonoBehaviour {
 					Debug.Log("Game Over");
 				}
 
-				for(int i = 0; i < transform.gameObject.transform.GetChild(3).transform.childCount; i++)
+				for(int i = 0; i < transform.GetChild(3).transform.childCount; i++)
 				{
 
-					transform.gameObject.transform.GetChild(3).GetChild(i).GetComponent<Rigidbody>().isKinematic = true;
+					transform.GetChild(3).GetChild(i).GetComponent<Rigidbody>().isKinematic = true;
 
-					transform.gameObject.transform.GetChild(3).GetChild(i).transform.localPosition = Vector3.zero;
-					transform.gameObject.transform.GetChild(3).GetChild(i).transform.localEulerAngles = Vector3.zero;
+					transform.GetChild(3).GetChild(i).transform.localPosition = Vector3.zero;
+					transform.GetChild(3).GetChild(i).transform.localEulerAngles = Vector3.zero;
 
 				}
 			}

@@ -327,13 +327,13 @@ public class Parent_Obstacle : MonoBehaviour {
 
 				for(int j = 0; j < transform.childCount; j++)
 				{
-					for(int i = 0; i < transform.GetChild(j).gameObject.transform.GetChild(3).transform.childCount; i++)
+					for(int i = 0; i < transform.GetChild(j).GetChild(3).transform.childCount; i++)
 					{
 
-						transform.GetChild(j).GetChild(3).gameObject.transform.GetChild(i).GetComponent<Rigidbody>().isKinematic = true;
+						transform.GetChild(j).GetChild(3).GetChild(i).GetComponent<Rigidbody>().isKinematic = true;
 
-						transform.GetChild(j).GetChild(3).gameObject.transform.GetChild(i).transform.localPosition = Vector3.zero;
-						transform.GetChild(j).GetChild(3).gameObject.transform.GetChild(i).transform.localEulerAngles = Vector3.zero;
+						transform.GetChild(j).GetChild(3).GetChild(i).transform.localPosition = Vector3.zero;
+						transform.GetChild(j).GetChild(3).GetChild(i).transform.localEulerAngles = Vector3.zero;
 
 					}
 				}

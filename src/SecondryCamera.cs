@@ -17,6 +17,6 @@ public class SecondryCamera : MonoBehaviour {
 		transform.position =  target.position + offset;
 		// Only z keeps the offset; x and y follow the main camera.
 		transform.position=new Vector3(mainCamera.position.x,mainCamera.position.y,transform.position.z);
-		transform.localEulerAngles=new Vector3(mainCamera.localEulerAngles.x,mainCamera.localEulerAngles.y,mainCamera.localEulerAngles.z);
+		transform.localEulerAngles=mainCamera.localEulerAngles;
 	}
 }
