@@ -11,7 +11,7 @@ public class BgPool : MonoBehaviour
 
     int ch;
     int zIndex;
-    int zTemp;
+    int tilesSinceBlack;
 
     public bool _initialStart, _puzzle, _home;
     GameObject temp;
@@ -82,9 +82,9 @@ public class BgPool : MonoBehaviour
         }
     }
     public void NextBG(){
-        if(zIndex % (int)Random.Range(5.5f, 7.5f) == 0 && zTemp > 3){
+        if(zIndex % (int)Random.Range(5.5f, 7.5f) == 0 && tilesSinceBlack > 3){
             temp = GetType_bl();
-            zTemp = 0;
+            tilesSinceBlack = 0;
         }
         else{
             temp = GetType_wh();
@@ -93,7 +93,7 @@ public class BgPool : MonoBehaviour
         temp.transform.position = new Vector3(0, 0, zIndex);
         temp.SetActive(true);
         zIndex += 1;
-        zTemp += 1;
+        tilesSinceBlack += 1;
     }
     GameObject GetType_wh(){
         int ch = 10;
