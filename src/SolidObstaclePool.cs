@@ -4,7 +4,7 @@ public class SolidObstaclePool : MonoBehaviour {
 	public GameObject[] obstacles;
 	public int noOfObjects;
 	private int count;
-	private int p;
+	private int next;
 
 	void Awake () {
 
@@ -37,12 +37,12 @@ public class SolidObstaclePool : MonoBehaviour {
 	{
 		for(int n=0;n<count;n++)
 		{
-			if(!transform.GetChild(p).gameObject.activeSelf)
+			if(!transform.GetChild(next).gameObject.activeSelf)
 			{
-				return transform.GetChild(p).gameObject;
+				return transform.GetChild(next).gameObject;
 			}
-			p++;
-			p=p%count;
+			next++;
+			next=next%count;
 		}
 		return null;
 	}

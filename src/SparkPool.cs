@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class SparkPool : MonoBehaviour {
 
-	private int i;
+	private int next;
 
 	/// <summary>
 	/// Activates one child per call and advances, wrapping back to 0.
 	/// </summary>
 	public void GetSpark()
 	{
-		this.transform.GetChild(i).gameObject.SetActive(true);
-		i++;
-		i=i%this.transform.childCount;
+		this.transform.GetChild(next).gameObject.SetActive(true);
+		next++;
+		next=next%this.transform.childCount;
 	}
 }
